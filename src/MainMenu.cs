@@ -193,7 +193,7 @@ public class MainMenu : MonoBehaviour
 	{
 		if (canvasStages.activeSelf)
 		{
-			
+			Modes ();
 		}
 	}
     //challeges buttons

@@ -27,4 +27,33 @@ public class MenuTests : SceneTest
         Load("menu");
         Assert.Equal(1, AdsManager.Instance.interstitials);
     }
+
+    static string Canvases(MainMenu menu)
+    {
+        var canvases = new[] { menu.canvasMain, menu.canvasCars, menu.canvasModes, menu.canvasStages };
+        return string.Join(" ", canvases.Where(canvas => canvas.activeSelf).Select(canvas => canvas.name));
+    }
+
+    [Fact]
+    public void ScreensSwitchTheCanvasesAndBackLeavesTheStagesForTheModes()
+    {
+        Load("menu");
+        var menu = Find<MainMenu>();
+        menu.back();
+        Assert.Equal("canvasMain", Canvases(menu));
+        menu.cars();
+        Assert.Equal("canvasCars", Canvases(menu));
+        menu.ModesChallenges();
+        Assert.Equal("canvasModes", Canvases(menu));
+        Assert.False(AdsManager.Instance.bannerShown);
+        menu._endless1();
+        Assert.Equal("canvasStages", Canvases(menu));
+        menu.back();
+        Assert.Equal("canvasModes", Canvases(menu));
+        menu.stages();
+        menu.Main();
+        Assert.Equal("canvasMain", Canvases(menu));
+        menu.Modes();
+        Assert.Equal("canvasModes", Canvases(menu));
+    }
 }
