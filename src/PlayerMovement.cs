@@ -143,7 +143,7 @@ public class PlayerMovement : MonoBehaviour {
         {
             VerticalInput2 = Mathf.Lerp(VerticalInput2,1, Time.deltaTime / 6f);
         }
-       
+        VerticalInput2 += VerticalInput;
         // Steering gain rises with speed: x10 below 50, x20 up to 80, x30 up to 150, x40 above. At
         // exactly 50 or 80 no branch matches, so the last value is kept.
         if (rigidbody.velocity.magnitude< 50)
