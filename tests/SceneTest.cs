@@ -1,5 +1,8 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 // The scripts share static state, so the tests run one at a time.
@@ -52,5 +55,16 @@ public abstract class SceneTest
     protected static GameObject Named(string name)
     {
         return Engine.scene.First(obj => obj.name == name);
+    }
+
+    /// <summary>What the action prints to the console.</summary>
+    protected static string Printed(Action action)
+    {
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        action();
+        Console.SetOut(console);
+        return output.ToString();
     }
 }
