@@ -65,11 +65,11 @@ static class Program
     {
         var name = command.Split('.');
         var script = Engine.scene.Select(obj => obj.GetComponent(name[0])).FirstOrDefault(found => found != null);
-        if (script == null || name.Length != 2)
+        var method = script?.GetType().GetMethod(name[name.Length - 1]);
+        if (method == null || name.Length != 2)
         {
             throw new ArgumentException("no button " + command + " in scene " + Engine.sceneName);
         }
-        var method = script.GetType().GetMethod(name[1]);
         var parameters = method.GetParameters();
         object value = parameters.Length == 0 ? null : parameters[0].ParameterType == typeof(int) ? int.Parse(arg) : arg;
         method.Invoke(script, parameters.Length == 0 ? null : new[] { value });
