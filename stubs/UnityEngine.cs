@@ -105,19 +105,6 @@ namespace UnityEngine
         {
             Engine.scene.Remove(obj);
         }
-
-        public static T FindObjectOfType<T>() where T : Component
-        {
-            foreach (var obj in Engine.scene)
-            {
-                var found = obj.GetComponent<T>();
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
     }
 
     public class GameObject : Object

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using Object = UnityEngine.Object;
 using Xunit;
 
 // The scripts share static state, so the tests run one at a time.
@@ -49,7 +48,7 @@ public abstract class SceneTest
 
     protected static T Find<T>() where T : Component
     {
-        return Object.FindObjectOfType<T>();
+        return Engine.scene.Select(obj => obj.GetComponent<T>()).First(found => found != null);
     }
 
     protected static GameObject Named(string name)
