@@ -200,7 +200,7 @@ public class PlayerMovement : MonoBehaviour {
                 {
                     count = count + 0.5f;
                 }
-                else
+                else if (!NO2)
                 {
                     count = speed;
                 }

@@ -383,7 +383,7 @@ public class PlayerMovement1 : MonoBehaviour
         GetComponent<Rigidbody>().velocity = movement * 2;
 
         // Boost ramps count by 1 per frame up to speed + 50 and runs before the accelerate branch,
-        // which may then clamp it back to speed.
+        // which clamps count back to speed only once the boost is off.
         if (NO2)
         {
             if (count <= (speed + 50f))
@@ -407,7 +407,7 @@ public class PlayerMovement1 : MonoBehaviour
             {
                 count = count + 0.1f;
             }
-            else
+            else if (!NO2)
             {
                 count = speed;
             }

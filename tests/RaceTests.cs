@@ -221,6 +221,12 @@ public class RaceTests : SceneTest
         Input.axes["Horizontal"] = -0.3f;
         Engine.Frame();
         Assert.Equal(-6f, car.rigidbody.velocity.x, 3);
+
+        // Nitro with the accelerator held goes past the normal cap of 80, up to 130.
+        car.Accelerate();
+        car.nos();
+        Frames(200);
+        Assert.InRange(car.count, 130f, 131f);
     }
 
     [Fact]
