@@ -482,7 +482,7 @@ public class PlayerMovement1 : MonoBehaviour
             transform.position = new Vector3(0, transform.position.y, transform.position.z);
             audioSource.clip = raceNormal;
             audioSource.Play();
-            StopCoroutine(accSound());
+            StopCoroutine("accSound");
             if (chances == 0)
             {
                 StartCoroutine(reset());
@@ -595,7 +595,7 @@ public class PlayerMovement1 : MonoBehaviour
         {
             count = 20f;
         }
-        StartCoroutine(accSound());
+        StartCoroutine("accSound");
 
         if (!IsBrake)
         {
@@ -627,7 +627,7 @@ public class PlayerMovement1 : MonoBehaviour
 
     public void NormalAcceleration()
     {
-        StopCoroutine(accSound());
+        StopCoroutine("accSound");
         audioSource.clip = raceNormal;
         audioSource.Play();
         jump = false;

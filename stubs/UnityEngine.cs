@@ -218,8 +218,14 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Runs the script's routine of that name, as the named form of StartCoroutine does.</summary>
+        public void StartCoroutine(string methodName)
+        {
+            StartCoroutine((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null));
+        }
+
         /// <summary>No routine is ever left running, so there is nothing to stop.</summary>
-        public void StopCoroutine(IEnumerator routine)
+        public void StopCoroutine(string methodName)
         {
         }
     }
