@@ -31,19 +31,6 @@ public class Garage : MonoBehaviour {
 		// price tag are visible.
 		cars [i].SetActive (true);
 		price [i].SetActive (true);
-      int one = PlayerPrefs.GetInt("car1");
-      int two = PlayerPrefs.GetInt("car2");
-      int three = PlayerPrefs.GetInt("car3");
-      int four = PlayerPrefs.GetInt("car4");
-      int five = PlayerPrefs.GetInt("car5");
-      int six = PlayerPrefs.GetInt("car6");
-      int seven = PlayerPrefs.GetInt("car7");
-      int eight = PlayerPrefs.GetInt("car8");
-      int nine = PlayerPrefs.GetInt("car9");
-      
-
-
-
       // Owned cars (pref value 1) hide their price tag; this runs after the enable above so an
       // owned car never shows a price.
       if (PlayerPrefs.GetInt("car1")==1)
