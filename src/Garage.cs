@@ -10,7 +10,7 @@ public class Garage : MonoBehaviour {
 	/// Static index of the shown car, kept in sync with the "currentcar" pref on every step; cars
 	/// and price are both indexed by it, so both arrays need matching length and order.
 	/// </summary>
-	public static int i;
+	public static int currentCar;
 	public GameObject[] price;
 	public GameObject _nextButn;
 	public GameObject _prevButn;
@@ -19,7 +19,7 @@ public class Garage : MonoBehaviour {
 	void Start () {
 		// An unset "currentcar" reads as 0, so a fresh install starts on car 0, which has no
 		// ownership key and no price entry below.
-		i = PlayerPrefs.GetInt ("currentcar");
+		currentCar = PlayerPrefs.GetInt ("currentcar");
 		foreach (GameObject a in cars) {
 			a.SetActive(false);		
 		}
@@ -29,8 +29,8 @@ public class Garage : MonoBehaviour {
 		}
 		// Turn everything off first, then enable only the current slot, so exactly one car and one
 		// price tag are visible.
-		cars [i].SetActive (true);
-		price [i].SetActive (true);
+		cars [currentCar].SetActive (true);
+		price [currentCar].SetActive (true);
       // Owned cars (pref value 1) hide their price tag; this runs after the enable above so an
       // owned car never shows a price.
       if (PlayerPrefs.GetInt("car1")==1)
@@ -75,12 +75,12 @@ public class Garage : MonoBehaviour {
 	void Update () {
 		// At the first slot only the prev button object is shown and at the last (9) only next;
 		// every middle slot hides both.
-		if(i<=0)
+		if(currentCar<=0)
 		{
 			_prevButn.SetActive(true);
 			_nextButn.SetActive(false);
 		}
-		else if(i>=9)
+		else if(currentCar>=9)
 		{
 			print("JORDAN");
 			_prevButn.SetActive(false);
@@ -95,49 +95,49 @@ public class Garage : MonoBehaviour {
 		transform.eulerAngles += new Vector3(0,0.5f,0 );
 		// Display price for the current slot; slot 0 matches no branch and keeps whatever value
 		// was last set.
-		if (i==1) 
+		if (currentCar==1) 
 		{
 			carPrice=10000;
 		}
-		if (i==2) 
+		if (currentCar==2) 
 		{
 			carPrice=50000;
 		}
-		if (i==3) 
+		if (currentCar==3) 
 		{
 			carPrice=100000;
 		}
-		if (i==4) 
+		if (currentCar==4) 
 		{
 			carPrice=150000;
 		}
-		if (i==5) 
+		if (currentCar==5) 
 		{
 			carPrice=200000;
 		}
-		if (i==6) 
+		if (currentCar==6) 
 		{
 			carPrice=250000;
 		}
-		if (i==7) 
+		if (currentCar==7) 
 		{
 			carPrice=300000;
 		}
-		if (i==8) 
+		if (currentCar==8) 
 		{
 			carPrice=350000;
 		}
-		if (i==9) 
+		if (currentCar==9) 
 		{
 			carPrice=400000;
 		}
 	}
 	public void next(){
-		// Stops at the last array element, so i never exceeds cars.Length - 1.
-		if (i<cars.Length-1)
+		// Stops at the last array element, so currentCar never exceeds cars.Length - 1.
+		if (currentCar<cars.Length-1)
 		{
 			
-		i++;
+		currentCar++;
 		foreach (GameObject a in cars) {
 			a.SetActive(false);		
 		}
@@ -145,12 +145,12 @@ public class Garage : MonoBehaviour {
 		{
 				p.SetActive(false);
 		}
-		print (i);
-		price [i].SetActive (true);
-		cars [i].SetActive (true);
+		print (currentCar);
+		price [currentCar].SetActive (true);
+		cars [currentCar].SetActive (true);
 			// Saving on every step makes the car being looked at the selected car, whether or not
 			// it is owned.
-			PlayerPrefs.SetInt ("currentcar", i);
+			PlayerPrefs.SetInt ("currentcar", currentCar);
 
 			
 			if (PlayerPrefs.GetInt("car1")==1)
@@ -192,11 +192,11 @@ public class Garage : MonoBehaviour {
 		}
 	}
 	public void Prev(){
-		// Stops at 0, so i never goes negative.
-		if (i>0)
+		// Stops at 0, so currentCar never goes negative.
+		if (currentCar>0)
 		{
-		i--;
-		PlayerPrefs.SetInt ("currentcar", i);
+		currentCar--;
+		PlayerPrefs.SetInt ("currentcar", currentCar);
 		foreach (GameObject a in cars) {
 			a.SetActive(false);		
 		}
@@ -204,9 +204,9 @@ public class Garage : MonoBehaviour {
 		{
 			p.SetActive(false);
 		}
-		print (i);
-		price [i].SetActive (true);
-		cars [i].SetActive (true);
+		print (currentCar);
+		price [currentCar].SetActive (true);
+		cars [currentCar].SetActive (true);
 
 			if (PlayerPrefs.GetInt("car1")==1)
 		{

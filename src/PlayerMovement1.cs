@@ -126,8 +126,8 @@ public class PlayerMovement1 : MonoBehaviour
 
         scoreToCal = 0;
 
-        // Only the garage-selected car model is enabled; Garage.i must index into cars.
-        cars[Garage.i].SetActive(true);
+        // Only the garage-selected car model is enabled; Garage.currentCar must index into cars.
+        cars[Garage.currentCar].SetActive(true);
         // Coins earned this run are added to this snapshot, so the stored total is rewritten every
         // frame rather than accumulated.
         prevCoins = PlayerPrefs.GetInt("coins");

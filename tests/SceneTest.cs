@@ -21,7 +21,7 @@ public abstract class SceneTest
         MainMenu.modes = null;
         MainMenu.ftAd = false;
         GUI1.next = GUI1.onceOnly = CameraFollw.camov = false;
-        Garage.i = 0;
+        Garage.currentCar = 0;
         PlayerMovement1.gameOver = PlayerMovement1.levelCompB = PlayerMovement1.videoWatched = false;
         PlayerMovement1.IsAccelerate = PlayerMovement1.IsBrake = PlayerMovement1.NO2 = false;
         PlayerMovement.gameOver = PlayerMovement.IsAccelerate = PlayerMovement.IsBrake = PlayerMovement.NO2 = false;
