@@ -120,51 +120,51 @@ public class PlayerMovement : MonoBehaviour {
             
             isHit = false;
         }
-        float VerticalInput = Input.acceleration.x;
+        float tiltInput = Input.acceleration.x;
        
         // Tilt beyond 0.5 is eased toward full lock by deltaTime/6 per frame.
-        if(VerticalInput < -0.5f && VerticalInput <0)
+        if(tiltInput < -0.5f && tiltInput <0)
         {
           
-            VerticalInput = Mathf.Lerp(VerticalInput, -1, Time.deltaTime / 6f);
+            tiltInput = Mathf.Lerp(tiltInput, -1, Time.deltaTime / 6f);
         }
-        else if(VerticalInput > 0.5f)
+        else if(tiltInput > 0.5f)
         {
            
-            VerticalInput = Mathf.Lerp(VerticalInput, 1, Time.deltaTime / 6f);
+            tiltInput = Mathf.Lerp(tiltInput, 1, Time.deltaTime / 6f);
         }
-        float VerticalInput2 = Input.GetAxis("Horizontal");
+        float horizontalInput = Input.GetAxis("Horizontal");
       
-        if (VerticalInput2 < -0.5f && VerticalInput2 < 0)
+        if (horizontalInput < -0.5f && horizontalInput < 0)
         {
-            VerticalInput2 = Mathf.Lerp(VerticalInput2,-1, Time.deltaTime / 6f);
+            horizontalInput = Mathf.Lerp(horizontalInput,-1, Time.deltaTime / 6f);
         }
-        else if (VerticalInput2 > 0.5f)
+        else if (horizontalInput > 0.5f)
         {
-            VerticalInput2 = Mathf.Lerp(VerticalInput2,1, Time.deltaTime / 6f);
+            horizontalInput = Mathf.Lerp(horizontalInput,1, Time.deltaTime / 6f);
         }
-        VerticalInput2 += VerticalInput;
+        horizontalInput += tiltInput;
         // Steering gain rises with speed: x10 below 50, x20 up to 80, x30 up to 150, x40 above. At
         // exactly 50 or 80 no branch matches, so the last value is kept.
         if (rigidbody.velocity.magnitude< 50)
         {
           
-            moveHorizontal =VerticalInput2* 10;
+            moveHorizontal =horizontalInput* 10;
         }
         else if(rigidbody.velocity.magnitude > 50 && rigidbody.velocity.magnitude<80)
         {
           
-            moveHorizontal =VerticalInput2* 20;
+            moveHorizontal =horizontalInput* 20;
         }
         else if(rigidbody.velocity.magnitude >80 && rigidbody.velocity.magnitude < 150)
         {
            
-            moveHorizontal =VerticalInput2* 30;
+            moveHorizontal =horizontalInput* 30;
         }
         else if (rigidbody.velocity.magnitude > 80)
         {
            
-            moveHorizontal =VerticalInput2* 40;
+            moveHorizontal =horizontalInput* 40;
         }
 
 
