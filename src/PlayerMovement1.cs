@@ -209,8 +209,8 @@ public class PlayerMovement1 : MonoBehaviour
             DisttoCal = Vector3.Distance(new Vector3(0, 0, 0.3f), transform.position) / 1000;
             distanceText.text = DisttoCal.ToString("F2");
 
-            float CoindistanceTxt = DisttoCal * 100;
-            CoindistanceText.text = CoindistanceTxt.ToString("F0");
+            float coinsFromDistance = DisttoCal * 100;
+            CoindistanceText.text = coinsFromDistance.ToString("F0");
 
             speedText.text = rigidbody.velocity.magnitude.ToString("F0");
 
@@ -236,8 +236,8 @@ public class PlayerMovement1 : MonoBehaviour
 
             // Coin total is score/10 + distance*100 + near misses*100, for example 3000 points, 2
             // km and 4 misses give 300 + 200 + 400 = 900.
-            float Cscore = scoreToCal / 10;
-            CoinscoreText.text = Cscore.ToString("F0");
+            float coinsFromScore = scoreToCal / 10;
+            CoinscoreText.text = coinsFromScore.ToString("F0");
 
             if (PlayerPrefs.GetInt("highscore") < scoreToCal)
             {
@@ -246,12 +246,12 @@ public class PlayerMovement1 : MonoBehaviour
 
             NearMissText.text = n_miss.ToString("F0");
 
-            float NearMisstext = n_miss * 100;
-            CoinNearMissText.text = NearMisstext.ToString("F0");
+            float coinsFromNearMisses = n_miss * 100;
+            CoinNearMissText.text = coinsFromNearMisses.ToString("F0");
 
-            totalCoins = Cscore + CoindistanceTxt + NearMisstext;
+            totalCoins = coinsFromScore + coinsFromDistance + coinsFromNearMisses;
             CoinTotal.text = totalCoins.ToString("F0");
-            PlayerPrefs.SetInt("coins", ((int)(totalCoins)) + prevCoins);
+            PlayerPrefs.SetInt("coins", (int)totalCoins + prevCoins);
         }
 
 
@@ -331,7 +331,7 @@ public class PlayerMovement1 : MonoBehaviour
                 // the scoring block stops updating once levelCompB is true.
                 totalCoins = totalCoins + rewardScore[levelSelected];
                 CoinTotal.text = totalCoins.ToString("F0");
-                PlayerPrefs.SetInt("coins", ((int)(totalCoins)) + prevCoins);
+                PlayerPrefs.SetInt("coins", (int)totalCoins + prevCoins);
                 CameraFollw.camov = true;
             }
         }
