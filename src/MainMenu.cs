@@ -213,9 +213,9 @@ public class MainMenu : MonoBehaviour
     {
         // Disable every level first so levels unlocked in another challenge type don't stay
         // enabled.
-        foreach (Button i in levels)
+        foreach (Button level in levels)
         {
-            i.interactable = false;
+            level.interactable = false;
         }
         // Same unlock rule as in Start, using this challenge type's own progress key; up to five
         // levels can be enabled.
@@ -243,9 +243,9 @@ public class MainMenu : MonoBehaviour
     }
     public void DistChallenges()
     {
-        foreach (Button i in levels)
+        foreach (Button level in levels)
         {
-            i.interactable = false;
+            level.interactable = false;
         }
         for (int i = 0; i <= PlayerPrefs.GetInt("DC", 0); i++)
         {
@@ -269,9 +269,9 @@ public class MainMenu : MonoBehaviour
     }
     public void NearMissChallenges()
     {
-        foreach (Button i in levels)
+        foreach (Button level in levels)
         {
-            i.interactable = false;
+            level.interactable = false;
         }
         for (int i = 0; i <= PlayerPrefs.GetInt("NC", 0); i++)
         {
@@ -295,9 +295,9 @@ public class MainMenu : MonoBehaviour
     }
     public void SpeedChallenges()
     {
-        foreach (Button i in levels)
+        foreach (Button level in levels)
         {
-            i.interactable = false;
+            level.interactable = false;
         }
         for (int i = 0; i <= PlayerPrefs.GetInt("SC", 0); i++)
         {
@@ -322,10 +322,10 @@ public class MainMenu : MonoBehaviour
 
     //challenges buttons ends
 
-    public void selectLevelNo(int LS)
+    public void selectLevelNo(int level)
 	{
 		AdsManager.Instance.showBanner ();
-		LevelNo = LS;
+		LevelNo = level;
         stages();
 	}
 	public void _endless1()
