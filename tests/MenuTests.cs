@@ -139,7 +139,7 @@ public class MenuTests : SceneTest
         }
     }
 
-    /// <summary>Jobs 5, 6 and 12: mode, stage and car purchases, each refused one coin short.</summary>
+    /// <summary>Mode, stage and car purchases, each refused one coin short.</summary>
     [Theory]
     [InlineData("MainMenu", "freerideUnLock", 100000, "free", "freerideLock")]
     [InlineData("MainMenu", "TimetrialUnLock", 100000, "trial", "TimeTrialLock")]
